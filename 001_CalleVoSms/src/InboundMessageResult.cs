@@ -68,7 +68,7 @@ namespace CalleVo.Sms
 
             // Take from the front of the input until we've consumed 8 commas
             String message = ParseForMessage(input);
-            String[] parts = message.Split(new char[] { ',' });
+            String[] parts = message.Split(new char[] { ',' }, 9);
             int id;
             if (!Int32.TryParse(parts[0], out id))
               throw new System.InvalidOperationException("Parse inbound message failed. Could not parse Id");
