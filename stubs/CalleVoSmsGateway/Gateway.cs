@@ -50,11 +50,8 @@ namespace CalleVoSmsGateway
 
     public string SendMessages(bool encrypt, string accountID, string password, string[] sourceTag, string[] sourceAddress, int[] deliveryReceipt, int[] productMessageID, string[] destination, string[] message)
     {
-      lock (_lock)
+      return Answer(encrypt, accountID, password, () =>
       {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
-
         var results = new List<String>();
         for (int i = 0; i < destination.Length; i++)
         {
@@ -75,85 +72,57 @@ namespace CalleVoSmsGateway
           }
         }
         return String.Join(",,", results);
-      }
+      });
     }
 
     public string GetMessageStatus(bool encrypt, string accountID, string password, int[] messageID)
     {
-      lock (_lock)
-      {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
-
-        return String.Join(",,", messageID.Select(id => _statuses.TryGetValue(id, out var status) ? "OK-" + status : "ERR-Unknown message id"));
-      }
+      return Answer(encrypt, accountID, password,
+        () => String.Join(",,", messageID.Select(id => _statuses.TryGetValue(id, out var status) ? "OK-" + status : "ERR-Unknown message id")));
     }
 
     public string RegisterForInbound(bool encrypt, string accountID, string password, string[] address)
     {
-      lock (_lock)
-      {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
-
-        return String.Join(",", address.Select(url => _inboundAddresses.Add(url) ? "OK-REGISTERED" : "OK-ALREADYREGISTERED"));
-      }
+      return Answer(encrypt, accountID, password,
+        () => String.Join(",", address.Select(url => _inboundAddresses.Add(url) ? "OK-REGISTERED" : "OK-ALREADYREGISTERED")));
     }
 
     public string UnregisterInboundAddress(bool encrypt, string accountID, string password, string[] address)
     {
-      lock (_lock)
-      {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
-
-        return String.Join(",", address.Select(url => _inboundAddresses.Remove(url) ? "OK-REMOVED" : NOT_REGISTERED));
-      }
+      return Answer(encrypt, accountID, password,
+        () => String.Join(",", address.Select(url => _inboundAddresses.Remove(url) ? "OK-REMOVED" : NOT_REGISTERED)));
     }
 
     public string ResetInboundCallbacks(bool encrypt, string accountID, string password)
     {
-      lock (_lock)
+      return Answer(encrypt, accountID, password, () =>
       {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
-
         _inboundAddresses.Clear();
         return "OK-CLEARED";
-      }
+      });
     }
 
     public string GetURLStatus(bool encrypt, string accountID, string password, string address)
     {
-      lock (_lock)
-      {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
-
-        return _inboundAddresses.Contains(address) ? "OK-REGISTERED" : NOT_REGISTERED;
-      }
+      return Answer(encrypt, accountID, password, () => _inboundAddresses.Contains(address) ? "OK-REGISTERED" : NOT_REGISTERED);
     }
 
     public string GetNextInboundMessages(bool encrypt, string accountID, string password)
     {
-      lock (_lock)
-      {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
-
-        return _inbound.Count == 0 ? "OK-NOMESSAGES" : "OK-" + String.Join(",,", _inbound.Values);
-      }
+      return Answer(encrypt, accountID, password, () => _inbound.Count == 0 ? "OK-NOMESSAGES" : "OK-" + String.Join(",,", _inbound.Values));
     }
 
     public string AckMessages(bool encrypt, string accountID, string password, int[] messageID)
     {
-      lock (_lock)
-      {
-        if (!IsAccount(encrypt, accountID, password))
-          return INVALID_LOGIN;
+      return Answer(encrypt, accountID, password,
+        () => String.Join(",", messageID.Select(id => _inbound.Remove(id) ? "OK-ACKNOWLEDGED" : "ERR-Unknown message id")));
+    }
 
-        return String.Join(",", messageID.Select(id => _inbound.Remove(id) ? "OK-ACKNOWLEDGED" : "ERR-Unknown message id"));
-      }
+    // Each operation checks the account first, and runs alone
+    private String Answer(bool encrypt, String accountID, String password, Func<String> answer)
+    {
+      lock (_lock)
+        return IsAccount(encrypt, accountID, password) ? answer() : INVALID_LOGIN;
     }
 
     // The client shifts each character of its credentials up by one when encrypt is true
