@@ -14,7 +14,7 @@ namespace MultiColumnXamComboBox
         public DataTable BaseTable
         {
             get { return _baseTable; }
-            set { Set(() => _baseTable, ref _baseTable, value); }
+            set { Set(() => BaseTable, ref _baseTable, value); }
         }
 
         public DataView ValveGroupStatusCodes
