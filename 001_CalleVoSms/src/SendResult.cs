@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CalleVo.Sms
@@ -88,7 +89,7 @@ namespace CalleVo.Sms
           if (!Int32.TryParse(content[2], out pendingMessageCount))
             throw new System.InvalidOperationException("Parsing failed. Unable to get pending message count");
           decimal surchargeBalance;
-          if (!decimal.TryParse(content[3], out surchargeBalance))
+          if (!decimal.TryParse(content[3], NumberStyles.Number, CultureInfo.InvariantCulture, out surchargeBalance))
             throw new System.InvalidOperationException("Parsing failed. Unable to get surcharge balance");
 
           returnVal.Add(new SendResult(parts[0], id, messageBalance, pendingMessageCount, surchargeBalance));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Security.Authentication;
@@ -45,6 +46,19 @@ namespace CalleVo.Sms.Tests
       Assert.False(result.HasError);
       Assert.Equal("OK", result.Code);
       Assert.True(result.MessageId > 0);
+      Assert.Equal(5.00m, result.SurchargeBalance);
+
+      // The gateway writes the balance with a point, whatever the caller's culture
+      var culture = CultureInfo.CurrentCulture;
+      CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+      try
+      {
+        Assert.Equal(5.00m, Client().Send("+15550001", "+15559999", "Hallo", 8, false).SurchargeBalance);
+      }
+      finally
+      {
+        CultureInfo.CurrentCulture = culture;
+      }
     }
 
     [Fact]
