@@ -10,8 +10,8 @@ namespace CalleVo.Sms
 {
   public class SmsClient : ISmsClient
   {
-    private const String CALLEVO_HTTP_SERVICE_URL = "http://smswebservice1.gateway.example/CalleVoSMSWebService.asmx";
-    private const String CALLEVO_BACKUP_HTTP_SERVICE_URL = "http://smswebservice2.gateway.example/CalleVoSMSWebService.asmx";
+    private const String CALLEVO_HTTP_SERVICE_URL = "https://smswebservice1.gateway.example/CalleVoSMSWebService.asmx";
+    private const String CALLEVO_BACKUP_HTTP_SERVICE_URL = "https://smswebservice2.gateway.example/CalleVoSMSWebService.asmx";
     private const String APPLICATION_ID = ".NET Wrapper";
 
     private readonly Uri _serviceUri;
@@ -202,7 +202,7 @@ namespace CalleVo.Sms
 
       TResult result = default(TResult);
 
-      using (var client = new CalleVoSMSWebServiceSoapClient(new BasicHttpBinding(), new EndpointAddress(destination)))
+      using (var client = new CalleVoSMSWebServiceSoapClient(new BasicHttpBinding(destination.Scheme == Uri.UriSchemeHttps ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None), new EndpointAddress(destination)))
       {
         bool useBackup = false;
         try
