@@ -33,7 +33,7 @@ namespace CalleVo.Sms
       return parts.Where(res => !String.IsNullOrWhiteSpace(res)).Select(res => 
       {
         var subParts = res.Split(new char[] { '-' });
-        return new Result(subParts[0], subParts[1]);
+        return new Result(subParts[0], subParts.ElementAtOrDefault(1));
       }).ToArray();
     }
   }

@@ -70,7 +70,7 @@ namespace CalleVo.Sms
         return returnVal;
 
       string[] messages = input.Split(new[] { ",," }, StringSplitOptions.None);
-      foreach (var messageResult in messages)
+      foreach (var messageResult in messages.Where(message => !String.IsNullOrWhiteSpace(message)))
       {
         var parts = messageResult.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
 
@@ -95,7 +95,7 @@ namespace CalleVo.Sms
           returnVal.Add(new SendResult(parts[0], id, messageBalance, pendingMessageCount, surchargeBalance));
         }
         else
-          returnVal.Add(new SendResult(parts[0], parts[1]));
+          returnVal.Add(new SendResult(parts[0], parts.ElementAtOrDefault(1) ?? parts[0]));
       }
 
       return returnVal.ToArray();

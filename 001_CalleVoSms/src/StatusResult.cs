@@ -32,14 +32,14 @@ namespace CalleVo.Sms
         return returnVal;
 
       string[] messages = input.Split(new[] { ",," }, StringSplitOptions.None);
-      foreach (var messageResult in messages)
+      foreach (var messageResult in messages.Where(message => !String.IsNullOrWhiteSpace(message)))
       {
         var parts = messageResult.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
 
         if (parts[0].Equals("OK", StringComparison.InvariantCultureIgnoreCase))
-          returnVal.Add(new StatusResult(parts[0]) { Status = parts[1] });
+          returnVal.Add(new StatusResult(parts[0]) { Status = parts.ElementAtOrDefault(1) });
         else
-          returnVal.Add(new StatusResult(parts[0], parts[1]));
+          returnVal.Add(new StatusResult(parts[0], parts.ElementAtOrDefault(1) ?? parts[0]));
       }
 
       return returnVal.ToArray();
