@@ -72,14 +72,14 @@ namespace CalleVo.Sms
             int id;
             if (!Int32.TryParse(parts[0], out id))
               throw new System.InvalidOperationException("Parse inbound message failed. Could not parse Id");
-            int outContent;
-            if (!Int32.TryParse(parts[4], out outContent))
+            int productMessageId;
+            if (!Int32.TryParse(parts[4], out productMessageId))
               throw new System.InvalidOperationException("Parse inbound message failed. Could not parse product Message Id");
             bool isDeliveryReceipt = parts[5].Equals("1", StringComparison.InvariantCultureIgnoreCase);
             // dd/mm/yyyy
             DateTime received = DateTime.ParseExact(parts[3], "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
-            returnVal.Add(new InboundMessageResult(responseCode, id, parts[1], parts[2], received, outContent, isDeliveryReceipt, parts[8]));
+            returnVal.Add(new InboundMessageResult(responseCode, id, parts[1], parts[2], received, productMessageId, isDeliveryReceipt, parts[8]));
 
             input = input.Substring(message.Length);
           }
