@@ -60,14 +60,14 @@ namespace MultiColumnXamComboBox
         /// </summary>
         private DataTable CreateBaseTable()
         {
-            var b = new DataTable();
-            b.Columns.Add("Status", typeof (string));
-            b.Rows.Add("F");
-            b.Rows.Add("X");
-            b.Rows.Add("X");
-            b.Rows.Add("U");
-            b.Rows.Add("P");
-            return b;
+            var table = new DataTable();
+            table.Columns.Add("Status", typeof (string));
+            table.Rows.Add("F");
+            table.Rows.Add("X");
+            table.Rows.Add("X");
+            table.Rows.Add("U");
+            table.Rows.Add("P");
+            return table;
         }
     }
 }
